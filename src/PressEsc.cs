@@ -5,7 +5,6 @@ public class PressEsc : MonoBehaviour
     public GameObject pressGUI;
     public float waitTimer;
     float auxTimer;
-    bool pressed;
     // Update is called once per frame
     void Update()
     {
@@ -20,7 +19,7 @@ public class PressEsc : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            if (!pressGUI.gameObject.activeInHierarchy)
+            if (!pressGUI.activeInHierarchy)
             {
                 pressGUI.SetActive(true);
                 // The timer restarts each time the prompt is shown, so it gets its full time.
