@@ -30,7 +30,6 @@ public class KnifeGame : MonoBehaviour
 
     public CameraShake camShake;
 
-    Vector3 currentIniKnifePos;
     // Start is called before the first frame update
     void Start()
     {
@@ -92,7 +91,7 @@ public class KnifeGame : MonoBehaviour
             // Progress runs from 0 to 1 over the lap's time, so with a 0.5 s timer the knife is
             // halfway after 0.25 s.
             knife.transform.position = Vector2.Lerp(knifePos[currentGap].position, goal.position, auxTimer / knifeTimer[lap]);
-            shadowKnife.transform.position = new Vector3(knife.transform.position.x, gaps[currentGap].position.y, shadowKnife.position.z);
+            shadowKnife.position = new Vector3(knife.transform.position.x, gaps[currentGap].position.y, shadowKnife.position.z);
             int i = 0;
             // Every key but the current gap's counts as a wrong key; keys needs as many entries as
             // there are gaps.
@@ -114,7 +113,7 @@ public class KnifeGame : MonoBehaviour
                 src.clip = bad;
                 src.Play();
                 knife.transform.position = goal.position;
-                shadowKnife.transform.position = new Vector3 (knife.transform.position.x, gaps[currentGap].position.y, shadowKnife.position.z);
+                shadowKnife.position = new Vector3 (knife.transform.position.x, gaps[currentGap].position.y, shadowKnife.position.z);
                 lap = 0;
                 dir = 1;
                 otherKey = true;
@@ -126,7 +125,7 @@ public class KnifeGame : MonoBehaviour
                 // Stains stop at 20 so repeated misses do not keep adding objects.
                 if (bloodCount < 20)
                 {
-                    GameObject blood = Instantiate(bloodPrefab, goal.transform.position, Quaternion.identity, goal.transform);
+                    GameObject blood = Instantiate(bloodPrefab, goal.position, Quaternion.identity, goal);
                     bloodStains.Add(blood);
                     blood.transform.eulerAngles = randomVec;
                     bloodCount++;
@@ -183,8 +182,7 @@ public class KnifeGame : MonoBehaviour
         {
             currentGap = 0;
         }
-        currentIniKnifePos = knifePos[currentGap].position;
-        knife.transform.position = currentIniKnifePos;
+        knife.transform.position = knifePos[currentGap].position;
         if (!finished)
         {
             StartCoroutine(MoveKnife());
